@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class EndGameButton : MonoBehaviour {
+
+    [SerializeField]
+    private string startScene;
+
+    public void Quit()
+    {
+        Application.Quit();
+    }
+
+    public void Restart()
+    {
+        SceneManager.LoadScene(startScene);
+    }
+}
