@@ -10,14 +10,9 @@ public class ActionMaster : MonoBehaviour {
     {
         bowls[bowl - 1] = pins;
 
-        if (pins == 10)
+        if (pins == 10 && bowl % 2 != 0 && bowl < 18)
         {
             bowls[bowl] = 0;
-
-            if (bowl < 18)
-            {
-                bowl += 2;
-            }
         }
 
         if (pins < 0 || pins > 10)
@@ -29,28 +24,21 @@ public class ActionMaster : MonoBehaviour {
         {
             if (bowl == 21)
             {
-                if(bowls[bowl-3] == 10)
-                {
-                    return Action.Tidy;
-                }
-                else
-                {
-                    return Action.EndGame;
-                }
+                return Action.EndGame;
             }
             if (pins == 10)
             {
-                bowl += 2;
+                bowl += 1;
                 return Action.Reset;
             }
             
-            if(bowls[bowl - 2] + pins == 10 && bowl == 20)
+            if(bowls[bowl - 2] + pins == 10 && bowl == 20 && pins > 0)
             {
                 bowl += 1;
                 return Action.Reset;
             }
 
-            if (bowl == 20)
+            if (bowl == 20 && bowls[bowl - 2] != 10)
             {
                 return Action.EndGame;
             }
@@ -60,7 +48,7 @@ public class ActionMaster : MonoBehaviour {
             return Action.Tidy;
         }
 
-        if (pins == 10)
+        if (pins == 10 && bowl % 2 != 0)
         {
             bowl += 2;
             return Action.EndTurn;
@@ -99,7 +87,7 @@ public class ActionMaster : MonoBehaviour {
             {
                 if (pinFalls[i] == 10)
                 {
-                    if (pinFalls[i + 2] == 10)
+                    if (pinFalls[i + 2] == 10 && i < 16)
                     {
                         frameScore = pinFalls[i] + pinFalls[i + 2] + pinFalls[i + 4];
                     }
