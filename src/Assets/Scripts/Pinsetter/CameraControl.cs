@@ -13,7 +13,7 @@ public class CameraControl : MonoBehaviour {
 
     private void Update()
     {
-        if (gameObject.transform.position.z >= -cameraStopPoint)
+        if (ball.transform.position.z + offsetZ >= -cameraStopPoint)
         {
             gameObject.transform.position = new Vector3(ball.transform.position.x, ball.transform.position.y + offsetY,
                 ball.transform.position.z + offsetZ);

@@ -167,6 +167,10 @@ public class PinSetter : MonoBehaviour {
         {
             sceneLoader.LoadEndScene();
         }
+        else if (action == ActionMaster.Action.Nothing) // Nothing to clear after a gutter ball, so bowl again
+        {
+            dragLaunch.canLaunch = true;
+        }
     }
 
     // Count the pins

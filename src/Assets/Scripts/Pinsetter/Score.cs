@@ -4,6 +4,7 @@ public class Score : MonoBehaviour {
     public int score;
 
 	void Awake () {
+        MakeSingleton();
 	}
 
     // Update the score
