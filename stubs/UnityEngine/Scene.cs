@@ -52,7 +52,7 @@ namespace UnityEngine
                 copy.gameObject = go;
                 go.components.Add(copy);
             }
-            foreach (Transform child in original.transform.children.ToList())
+            foreach (Transform child in original.transform.children)
                 Clone(child.gameObject, go.transform, shift);
             return go;
         }
@@ -86,7 +86,7 @@ namespace UnityEngine
         // Calls the method, private or not, on each component that has it
         public void SendMessage(string methodName, object value = null)
         {
-            foreach (Component component in components.ToList())
+            foreach (Component component in components)
                 Engine.Call(component, methodName, value);
         }
     }

@@ -10,7 +10,7 @@ public class ScoreMaster : MonoBehaviour {
         // Go through the rolls a frame at a time, up to the tenth frame
         for (int i = 0; i + 1 < rolls.Count && frames.Count < 10; i += 2)
         {
-            if (rolls[i] == 10 || rolls[i] + rolls[i + 1] == 10) // Strike or spare: the next ball is a bonus too
+            if (rolls[i] == 10 || rolls[i] + rolls[i + 1] == 10) // Strike or spare: its bonus balls count too
             {
                 if (i + 2 >= rolls.Count)
                 {
