@@ -130,7 +130,9 @@ public class GameTests
         pinSetter.gameObject.SendMessage("OnTriggerEnter", dragLaunch.GetComponent<Collider>());
         Assert.Equal(Color.red, dragLaunch.pinAmountText.color);
         foreach (Pins pin in Object.FindObjectsOfType<Pins>().Take(4))
-            pin.transform.rotation = new Quaternion(0f, 0.5f, 0f, 0.87f);
+            pin.transform.rotation = new Quaternion(0f, 0f, 0.5f, 0.87f);
+        // A pin spinning upright still stands
+        Object.FindObjectsOfType<Pins>().Skip(4).First().transform.rotation = new Quaternion(0f, 0.5f, 0f, 0.87f);
         Engine.Frame(0.1f);
         Engine.Frame(2.9f);
         Assert.Equal("6", dragLaunch.pinAmountText.text);

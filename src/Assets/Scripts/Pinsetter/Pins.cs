@@ -15,11 +15,11 @@ public class Pins : MonoBehaviour {
 	// Check whether the pin is still upright
 	public bool IsStanding () {
         float tiltInX = Mathf.Abs(transform.rotation.x);
-        float tiltInY = Mathf.Abs(transform.rotation.y);
+        float tiltInZ = Mathf.Abs(transform.rotation.z);
         const double tiltInXMax = .005;
-        const double tiltInYMax = .005;
+        const double tiltInZMax = .005;
 
-        if (tiltInX < tiltInXMax * standingRequirement && tiltInY < tiltInYMax * standingRequirement)
+        if (tiltInX < tiltInXMax * standingRequirement && tiltInZ < tiltInZMax * standingRequirement)
         {
             return true;
         }
