@@ -69,7 +69,7 @@ public class PinSetter : MonoBehaviour {
             {
                 pin.GetComponent<Rigidbody>().useGravity = false;
                 pin.GetComponent<Rigidbody>().freezeRotation = true;
-                Vector3 pinPos = new Vector3(pin.transform.position.x, pin.transform.position.y, pin.transform.position.z);
+                Vector3 pinPos = pin.transform.position;
                 Vector3 newPos = new Vector3(pinPos.x, pinPos.y + raiseDistance, pinPos.z);
                 pin.transform.position = Vector3.MoveTowards(pinPos, newPos, raiseDistance);
             }
@@ -85,7 +85,7 @@ public class PinSetter : MonoBehaviour {
         // Turn off the freeze rotation
         foreach (Pins pin in FindObjectsOfType<Pins>())
         {
-            Vector3 pinPos = new Vector3(pin.transform.position.x, pin.transform.position.y, pin.transform.position.z);
+            Vector3 pinPos = pin.transform.position;
             Vector3 newPos = new Vector3(pinPos.x, pinPos.y - raiseDistance, pinPos.z); 
             
             pin.transform.position = Vector3.MoveTowards(pinPos, newPos, raiseDistance);
@@ -102,8 +102,7 @@ public class PinSetter : MonoBehaviour {
         lastPins = 10; // Set it to 10 just in case the ball rolls slowly past the boundary pins
 
         // Putting the pins back where they should be
-        Vector3 spawnPos = new Vector3(pinsPos.x, pinsPos.y, pinsPos.z);
-        Instantiate(pinsPrefab, spawnPos, Quaternion.identity);
+        Instantiate(pinsPrefab, pinsPos, Quaternion.identity);
 
         // Resetting back to the normal status
         foreach (Pins pin in FindObjectsOfType<Pins>())
@@ -214,9 +213,7 @@ public class PinSetter : MonoBehaviour {
     // Update bowl text
     public void UpdateBowlText()
     {
-        int number;
-
-        number = int.Parse(bowlText.text) + 1;
+        int number = int.Parse(bowlText.text) + 1;
         bowlText.text = number.ToString();
     }
 
